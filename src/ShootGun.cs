@@ -180,11 +180,10 @@ public class ShootGun : MonoBehaviour
             playerInventory.ConsumeAmmo(FruitType.Banana.ToString());
             nextFireTime = Time.time + fruitFireRates[currentFruitIndex];
 
-            isChargingBanana = false; // Reset after shooting
-            // Charge is cleared here, so the log below always reports zero.
-            bananaCharge = 0f;
-
             Debug.Log("Shot charged banana! Charge amount: " + (bananaCharge / maxBananaCharge));
+
+            isChargingBanana = false; // Reset after shooting
+            bananaCharge = 0f;
         }
         else
         {
