@@ -120,7 +120,8 @@ public static class GameScene
 
         Plot(Crop.CropType.Tomato, -10f, 0f, null, storage, inventory);
         Crop.CropType[] farmCrops = { Crop.CropType.Apple, Crop.CropType.Grape, Crop.CropType.Banana, Crop.CropType.Carrot, Crop.CropType.Pumpkin };
-        GameObject[] farms = farmCrops.Select((crop, i) => Plot(crop, 60f * i, 25f, Make(crop + "Farm", 60f * i, 25f), storage, inventory)).ToArray();
+        GameObject[] farms = farmCrops.Select((crop, i) => Make(crop + "Farm", 60f * i, 25f)).ToArray();
+        for (int i = 0; i < farms.Length; i++) Plot(farmCrops[i], 60f * i, 25f, farms[i], storage, inventory);
 
         GameObject aoe = Host.Prefab("BossAOE");
         aoe.AddComponent<BossAOE>();
@@ -210,8 +211,7 @@ public static class GameScene
         return fruit;
     }
 
-    // Returns the farm the plot stands in, or null for a plot outside any farm.
-    static GameObject Plot(Crop.CropType type, float x, float z, GameObject farm, Storage storage, PlayerInventory inventory)
+    static void Plot(Crop.CropType type, float x, float z, GameObject farm, Storage storage, PlayerInventory inventory)
     {
         GameObject plot = Make(type + "Plot", x, z, farm);
         Collider(plot, 2f, true);
@@ -221,7 +221,6 @@ public static class GameScene
         crop.playerInventory = inventory;
         crop.cropYield = 10;
         crop.growthStages = new[] { "Seedling", "Sprout", "Ripe" }.Select(stage => Make(type + stage, x, z, plot)).ToArray();
-        return farm;
     }
 
     static GameObject Boss(string name, float x, float z, Transform player, GameObject aoe)

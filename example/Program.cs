@@ -43,7 +43,7 @@ public static class Program
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.FirstOrDefault(), arg = words.Skip(1).FirstOrDefault();
-        float seconds = 0f, x = 0f, z = 0f;
+        float seconds = 0f;
         bool timed = words.Length == 2 && Number(arg, out seconds);
         MenuButtons buttons = UnityEngine.Object.FindObjectOfType<MenuButtons>();
         PlayerController controller = UnityEngine.Object.FindObjectOfType<PlayerController>();
@@ -90,7 +90,7 @@ public static class Program
         {
             Wait(seconds);
         }
-        else if (command == "goto" && controller != null && words.Length == 3 && Number(words[1], out x) && Number(words[2], out z))
+        else if (command == "goto" && controller != null && words.Length == 3 && Number(words[1], out float x) && Number(words[2], out float z))
         {
             controller.MoveTo(new Vector3(x, 0f, z));
             Frame();
