@@ -32,6 +32,8 @@ public class Crop : MonoBehaviour
 
     private void Update()
     {
+        bool wasPlanted = isPlanted; // The click that plants does not also water.
+
         if (playerInRange && !isPlanted && Input.GetMouseButtonDown(0))
         {
             if (playerInventory.HasSeeds() && playerInventory.inventoryIndex == 2)
@@ -50,9 +52,7 @@ public class Crop : MonoBehaviour
             CollectCrop();
         }
 
-        // The click that plants also reaches this check in the same frame, because isPlanted is
-        // now true, so planting also waters.
-        if (playerInRange && isPlanted && !isFullyGrown && Input.GetMouseButtonDown(0))
+        if (playerInRange && wasPlanted && !isFullyGrown && Input.GetMouseButtonDown(0))
         {
             Watered();
         }

@@ -63,17 +63,17 @@ public class FarmAndGunTests : GameTest
     }
 
     [Fact]
-    public void PlantedCropGrowsOnTimeAndHarvestsItsYieldIntoStorage()
+    public void PlantedCropGrowsOnTimeOnceWateredAndHarvestsItsYieldIntoStorage()
     {
         Crop crop = Get<Crop>("TomatoPlot");
         Storage storage = Get<Storage>("Player");
         crop.cropYield = 3;
         Func<int> stage = () => Array.FindIndex(crop.growthStages, s => s.activeSelf);
 
-        Run("goto TomatoPlot", "press Alpha3", "click");
+        Run("goto TomatoPlot", "press Alpha3", "click", "wait 6");
         Assert.Equal(0, stage());
         Assert.Equal(9, Get<PlayerInventory>("Player").seedCount);
-        Run("wait 4.9");
+        Run("click", "wait 4.9");
         Assert.Equal(0, stage());
         Run("wait 0.2");
         Assert.Equal(1, stage());
