@@ -235,9 +235,8 @@ public class WinLoseManager : MonoBehaviour
 
         if (audioSource != null && Camera.main != null)
         {
-            // Despite its name, the point is 2 units in front of the active camera.
-            Vector3 behindPlayerPosition = Camera.main.transform.position + Camera.main.transform.forward * 2f;
-            audioSource.transform.position = behindPlayerPosition;
+            Vector3 inFrontOfCameraPosition = Camera.main.transform.position + Camera.main.transform.forward * 2f;
+            audioSource.transform.position = inFrontOfCameraPosition;
         }
     }
 
